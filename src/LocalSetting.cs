@@ -66,6 +66,8 @@ public class LocalSetting
     public Vector2 MainButtonSize_One=new Vector2(370, 115);
     public float DragRange_One=10;
     public float DragRange_Three=10;
+    public string MqttServer="tcp://203.0.113.10:1883";
+    public string WebServiceUrl="http://203.0.113.20:8288/dice/newstart";
 
     const string XML_PATH="localSetting.xml";
 

@@ -43,7 +43,7 @@ public class MqttHelper : MonoBehaviour
     {
         instance=this;
 
-        _client=MqttClientFactory.CreateClient("tcp://203.0.113.10:1883", Guid.NewGuid().ToString(), "devicemgr", "<MQTT_PASSWORD>", null);
+        _client=MqttClientFactory.CreateClient(LocalSetting.Default.MqttServer, Guid.NewGuid().ToString(), "devicemgr", "<MQTT_PASSWORD>", null);
 
         _client.Connected+=_client_Connected;
 

@@ -65,7 +65,7 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-        string url="http://203.0.113.20:8288/dice/newstart";
+        string url=LocalSetting.Default.WebServiceUrl;
 
 
 
@@ -170,6 +170,7 @@ public class WebServiceManager: MonoBehaviour
 
 
         list=JsonConvert.DeserializeObject<ClassData>(Json_String);
+        MqttHelper.instance.list=list;
 
 
         yield return list;
