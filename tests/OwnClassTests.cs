@@ -1,9 +1,8 @@
-// The program's own classes that GroupCtrl drives, through the stand-in's frames.
+// The snaps that GroupCtrl drives, through the stand-in's frames (the movie bar and the title
+// background are tested through the scene, with jobs J10 and J11).
 using System;
 using System.Collections.Generic;
-using RenderHeads.Media.AVProVideo;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class OwnClassTests : IDisposable
@@ -95,18 +94,5 @@ public class OwnClassTests : IDisposable
         Wall.Frames(30);
         Assert.NotEqual(200, y.panel.anchoredPosition.y);
         Assert.NotEqual(600, x.panel.anchoredPosition.x);
-    }
-
-    [Fact]
-    public void MovieBarShowsPlayingPosition()
-    {
-        MediaPlayer player = new GameObject("MediaPlayer").AddComponent<MediaPlayer>();
-        player.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, Wall.Root + "/Assets/StreamingAssets/media/landscape.mp4", false);
-        GameObject bar = new GameObject("SliderBar");
-        Slider slider = bar.AddComponent<Slider>();
-        bar.AddComponent<MoiveBar_Ctrl>().PlayingPlayer = player;
-        player.Control.Play();
-        Wall.Frames(30);
-        Assert.InRange(slider.value, 0.45f, 0.55f);
     }
 }

@@ -14,7 +14,6 @@ namespace BestHTTP
 
     public enum HTTPRequestStates
     {
-        Initial,
         Finished,
         Error,
         Aborted,
