@@ -13,11 +13,6 @@ using Xunit;
 
 public class JobTests
 {
-    static MediaPlayer Playing(DisplayUGUI display)
-    {
-        return display._mediaPlayer;
-    }
-
     [Fact]
     public void J14_SettingsAreWrittenWithDefaultsAndReadBack()
     {
@@ -159,7 +154,7 @@ public class JobTests
             Assert.Equal("海豚01", g.MovieTitle_One.text);
             Assert.Equal("PlayerPageBGImage_One_0", g.PlayPage.GetComponent<Image>().sprite.name);
             Assert.True(g.Play_Btn.activeSelf && g.Voice_Btn.activeSelf && g.SliderBar_Obj.activeSelf);
-            Assert.EndsWith("landscape.mp4", Playing(g.mainMovie).m_VideoPath);
+            Assert.EndsWith("landscape.mp4", g.mainMovie._mediaPlayer.m_VideoPath);
             Assert.Equal(710, g.Play_Btn.GetComponent<RectTransform>().sizeDelta.y);
             Assert.InRange(g.Play_Btn.GetComponent<RectTransform>().sizeDelta.x, 1262, 1263);
         }
@@ -205,14 +200,14 @@ public class JobTests
             Assert.False(info.Player_Btn.activeSelf);
             Assert.True(w.Ctrl.PauseVideo_Btn[0].activeSelf);
             Wall.Frames(15);
-            float time = Playing(info.mainPlayer).Control.GetCurrentTimeMs();
+            float time = info.mainPlayer._mediaPlayer.Control.GetCurrentTimeMs();
             Assert.InRange(time, 400, 600);
             Wall.Do("click " + Wall.Three(0) + "PlayPage/PauseVideo_Btn");
             Assert.True(info.Player_Btn.activeSelf);
             Assert.False(w.Ctrl.PauseVideo_Btn[0].activeSelf);
-            float paused = Playing(info.mainPlayer).Control.GetCurrentTimeMs();
+            float paused = info.mainPlayer._mediaPlayer.Control.GetCurrentTimeMs();
             Wall.Frames(15);
-            Assert.Equal(paused, Playing(info.mainPlayer).Control.GetCurrentTimeMs());
+            Assert.Equal(paused, info.mainPlayer._mediaPlayer.Control.GetCurrentTimeMs());
         }
     }
 
@@ -225,10 +220,10 @@ public class JobTests
             Wall.Do("click " + Wall.ThumbOne(0, 0));
             Wall.Do("click " + Wall.One + "PlayPage/Voice_Btn");
             Assert.Same(w.Ctrl.VoiceOff, w.Ctrl.Vioce_Btn_One.sprite);
-            Assert.Contains("volume=0", Playing(w.Ctrl.mainMovie).Shown());
+            Assert.Contains("volume=0", w.Ctrl.mainMovie._mediaPlayer.Shown());
             Wall.Do("click " + Wall.One + "PlayPage/Voice_Btn");
             Assert.Same(w.Ctrl.VoiceOn, w.Ctrl.Vioce_Btn_One.sprite);
-            Assert.Contains("volume=1", Playing(w.Ctrl.mainMovie).Shown());
+            Assert.Contains("volume=1", w.Ctrl.mainMovie._mediaPlayer.Shown());
         }
     }
 
@@ -245,7 +240,7 @@ public class JobTests
             Wall.Do("click " + Wall.Three(2) + "PlayPage/Voice_Btn");
             Wall.Frames(10);
             Wall.Do("click " + Wall.Three(2) + "PlayPage/Close_Btn");
-            MediaPlayer player = Playing(g.groupInfo[2].mainPlayer);
+            MediaPlayer player = g.groupInfo[2].mainPlayer._mediaPlayer;
             Assert.False(g.groupInfo[2].PlayPage.activeSelf);
             Assert.Same(g.VoiceOn, g.Vioce_Three[2].sprite);
             Assert.Contains("paused time=0ms volume=1", player.Shown());
