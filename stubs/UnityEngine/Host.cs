@@ -112,7 +112,7 @@ namespace UnityEngine
 
         static List<Behaviour> Live()
         {
-            return objects.Where(o => o.inScene&&o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.enabled).ToList();
+            return objects.SelectMany(o => o.components).OfType<Behaviour>().Where(Running).ToList();
         }
 
         static bool Running(Behaviour b)
