@@ -284,12 +284,12 @@ public class GroupCtrl : MonoBehaviour
                     }
                     if (o == 1 || o == 4)
                     {
-                        Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, 33);
-                        Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(33, Intext.Length - 33);
+                        Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, Math.Min(33, Intext.Length));
+                        Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(Math.Min(33, Intext.Length));
                     }
                     else {
-                        Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, 33);
-                        Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(34, Intext.Length - 34);
+                        Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, Math.Min(33, Intext.Length));
+                        Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(Math.Min(34, Intext.Length));
                     }
                 }
                 Debug.Log("Load image from:" + D_Info.J_Info[i].M_Class[j].ImagePath);
@@ -446,13 +446,13 @@ public class GroupCtrl : MonoBehaviour
                         }
                         if (o == 1 || o == 4)
                         {
-                            Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, 33);
-                            Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(33, Intext.Length - 33);
+                            Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, Math.Min(33, Intext.Length));
+                            Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(Math.Min(33, Intext.Length));
                         }
                         else
                         {
-                            Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, 33);
-                         Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(34, Intext.Length - 34);
+                            Info.GetChild(1).GetComponent<Text>().text = Intext.Substring(0, Math.Min(33, Intext.Length));
+                         Info.GetChild(0).GetComponent<Text>().text = Intext.Substring(Math.Min(34, Intext.Length));
                         }
                     }
 
@@ -468,10 +468,17 @@ public class GroupCtrl : MonoBehaviour
 
                     WWW web_Image = new WWW(D_Info.J_Info[k].M_Class[j].ImagePath);
                     yield return web_Image;
-                    Texture2D t2d = web_Image.texture;
-                    Sprite s = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.8f, 0.8f), 100.0f);
+                    try
+                    {
+                        Texture2D t2d = web_Image.texture;
+                        Sprite s = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.8f, 0.8f), 100.0f);
 
-                    Video_Image.transform.GetChild(0).GetComponent<Image>().sprite = s;
+                        Video_Image.transform.GetChild(0).GetComponent<Image>().sprite = s;
+                    }
+                    catch (Exception ex)
+                    {
+                        Debug.Log(ex);
+                    }
 
 
 

@@ -48,6 +48,16 @@ public class JobTests
                 Assert.Equal(3, g.mainButtonGroup[p]._button.Count);
                 Assert.Equal(6, g.video_Class[p]._Video.Count);
             }
+
+            // A long title with several digits, and thumbnails that cannot be had, still end the load
+            string json = Wall.Json.Replace("月亮_01", "第123集海洋生物大探索篇").Replace("種子_01", "第2024屆植物博覽會之種");
+            w.Send("braranor/wall/class/open", json.Replace("thumb_red", "thumb_none"));
+            Wall.Until(() => g.JsonLoading);
+            Wall.Until(() => !g.JsonLoading);
+            Assert.False(g.Loading_Obj.activeSelf);
+            string wrapped = "\r\n第123\r\n集\r\n海\r\n洋\r\n生\r\n物\r\n大\r\n探\r\n索\r\n篇";
+            Assert.Equal(wrapped, g._MoviePos_One_Ctrl[2].Video_One[0].GetChild(1).GetChild(1).GetComponent<Text>().text);
+            Assert.Equal(wrapped, g.video_Class[0]._Video[5].transform.GetChild(1).GetChild(1).GetComponent<Text>().text);
         }
     }
 

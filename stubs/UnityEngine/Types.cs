@@ -220,11 +220,15 @@ namespace UnityEngine
         byte[] bytes => load.IsCompletedSuccessfully? load.Result : null;
         public string text => bytes==null? "" : Encoding.UTF8.GetString(bytes);
 
-        // An image that cannot be had gives Unity's 8×8 stand-in texture
+        // A failed download gives no texture; data that is not an image gives an 8×8 stand-in texture
         public Texture2D texture
         {
             get
             {
+                if(bytes==null)
+                {
+                    return null;
+                }
                 try
                 {
                     ImageResult image=ImageResult.FromMemory(bytes, ColorComponents.RedGreenBlueAlpha);
