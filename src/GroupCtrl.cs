@@ -495,7 +495,7 @@ public class GroupCtrl : MonoBehaviour
             UDValue[p] = D_Info.J_Info[0].M_Class.Count;
 
             MovieGroup[p].sizeDelta = new Vector2(550, 890 + CtrImage_Y);//控制群組的UI長寬  X = 影片圖片長 Y = 影片圖片長 * 图片个数 -1 * 间距
-            MovieGroup[p].anchoredPosition = new Vector2(0, 0);
+            MovieGroup[p].anchoredPosition = Vector2.zero;
             Movie_Rect[p] = moviePos[p].Group_pos[0].gameObject.GetComponent<RectTransform>();
             SR_Snap[p].Y_up_limint = (MovieGroup[p].sizeDelta.y / 2) - 225;
             SR_Snap[p].Y_down_limint = (MovieGroup[p].sizeDelta.y / 2) * -1 + 225;//歸位時UpDown的數值算法
@@ -594,7 +594,7 @@ public class GroupCtrl : MonoBehaviour
 
         for (int i = 0; i < moviePos[GroupNum].Group_pos.Count; i++)
         {
-            moviePos[GroupNum].Group_pos[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+            moviePos[GroupNum].Group_pos[i].GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         }
 
         List<Transform> Image = new List<Transform>();
@@ -713,7 +713,7 @@ public class GroupCtrl : MonoBehaviour
             }
             else
             {
-                MovieGroup[Num].anchoredPosition = new Vector2(0, 0);
+                MovieGroup[Num].anchoredPosition = Vector2.zero;
                 _scrollRest[Num].enabled = false;
                 SR_Snap[Num].IsThree = false;
             }
@@ -882,7 +882,7 @@ public class GroupCtrl : MonoBehaviour
         {
             IsOnMod = false; OneMod_Obj.SetActive(false);
             ThreeMod_Obj.SetActive(true);
-            MovieGroup_Pos.anchoredPosition = new Vector2(0, 0);
+            MovieGroup_Pos.anchoredPosition = Vector2.zero;
             for (int i = 0; i < 3; i++)
             {
                 groupInfo[i].PlayPage.SetActive(false);
