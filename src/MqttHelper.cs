@@ -231,13 +231,9 @@ public class MqttHelper : MonoBehaviour
     public ClassData list;
     public Mode_Info list_Mode;
 
-    private string Json_String;
-
     IEnumerator Deserializejson(string JsonValue)
     {
-        Json_String=JsonValue;
-
-        list=JsonConvert.DeserializeObject<ClassData>(Json_String);
+        list=JsonConvert.DeserializeObject<ClassData>(JsonValue);
 
         yield return new WaitForSeconds(0.1f);
 
@@ -248,9 +244,7 @@ public class MqttHelper : MonoBehaviour
 
     IEnumerator Deserializejson_Mode(string JsonValue)
     {
-        Json_String=JsonValue;
-
-        list_Mode=JsonConvert.DeserializeObject<Mode_Info>(Json_String);
+        list_Mode=JsonConvert.DeserializeObject<Mode_Info>(JsonValue);
 
         yield return new WaitForSeconds(0.1f);
     }

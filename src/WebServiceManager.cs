@@ -33,10 +33,6 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-    string Json_String;
-
-
-
     #region MV3
 
 
@@ -95,11 +91,7 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-                string anser=resp.DataAsText;
-
-
-
-                StartCoroutine(Deserializejson(anser));
+                StartCoroutine(Deserializejson(resp.DataAsText));
 
 
 
@@ -165,11 +157,7 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-        Json_String=www.text;
-
-
-
-        list=JsonConvert.DeserializeObject<ClassData>(Json_String);
+        list=JsonConvert.DeserializeObject<ClassData>(www.text);
         MqttHelper.instance.list=list;
 
 
