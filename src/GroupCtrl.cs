@@ -134,17 +134,17 @@ public class GroupCtrl : MonoBehaviour
             DestroyAll();
 
             yield return new WaitForEndOfFrame();
-            MqttHelper WS = MqttHelper.instance;
+            MqttHelper mqtt = MqttHelper.instance;
             int ArrayNum = 0;
             D_Info = new DataInfo();
-            D_Info.J_Info = new JsonInfo[WS.list.Datas.Count];
+            D_Info.J_Info = new JsonInfo[mqtt.classData.Datas.Count];
 
 
             //準備好產生的物件資料
 
             for (int i = 0; i < 3; i++)//產生三個播放器群組
             {
-                for (int k = 0; k < WS.list.Datas.Count; k++)
+                for (int k = 0; k < mqtt.classData.Datas.Count; k++)
                 {
                     _avproClass[i].avproGroup.Add(new AvProGroup());
                 }
@@ -152,27 +152,27 @@ public class GroupCtrl : MonoBehaviour
 
             yield return new WaitForSeconds(0.1f);
 
-            for (int j = 0; j < WS.list.Datas.Count; j++) {
+            for (int j = 0; j < mqtt.classData.Datas.Count; j++) {
                 if (D_Info.J_Info[j] == null)
                 {
                     D_Info.J_Info[j] = new JsonInfo();
                 }
 
-                ArrayNum = WS.list.Datas[j].medias.Count;
-                D_Info.J_Info[j].Main = WS.list.Datas[j].Main;
+                ArrayNum = mqtt.classData.Datas[j].medias.Count;
+                D_Info.J_Info[j].Main = mqtt.classData.Datas[j].Main;
 
                 for (int k = 0; k < ArrayNum; k++)
                 {
                     D_Info.J_Info[j].M_Class.Add(new Movie_Class());
-                    D_Info.J_Info[j].M_Class[k].title = WS.list.Datas[j].medias[k].title;
-                    D_Info.J_Info[j].M_Class[k].ImagePath = WS.list.Datas[j].medias[k].thumbnail;
-                    D_Info.J_Info[j].M_Class[k].urlPath = WS.list.Datas[j].medias[k].url;
+                    D_Info.J_Info[j].M_Class[k].title = mqtt.classData.Datas[j].medias[k].title;
+                    D_Info.J_Info[j].M_Class[k].ImagePath = mqtt.classData.Datas[j].medias[k].thumbnail;
+                    D_Info.J_Info[j].M_Class[k].urlPath = mqtt.classData.Datas[j].medias[k].url;
                 }
             }
 
 
 
-            D_Info.Title = WS.list.Title;
+            D_Info.Title = mqtt.classData.Title;
 
             yield return new WaitForSeconds(1);
             StartCoroutine(LoadInfo());

@@ -111,9 +111,9 @@ public class MqttHelper : MonoBehaviour
 
         if(isInvoke_Mode)
         {
-            list_Mode=JsonConvert.DeserializeObject<Mode_Info>(data_Mode);
+            modeInfo=JsonConvert.DeserializeObject<Mode_Info>(data_Mode);
 
-            if(list_Mode.mode==0)
+            if(modeInfo.mode==0)
             {
                 if(!GroupCtrl.instance.JsonLoading)
                 {
@@ -122,7 +122,7 @@ public class MqttHelper : MonoBehaviour
                     Debug.Log("0");
                 }
             }
-            else if(list_Mode.mode==1)
+            else if(modeInfo.mode==1)
             {
                 if(!GroupCtrl.instance.JsonLoading)
                 {
@@ -228,12 +228,12 @@ public class MqttHelper : MonoBehaviour
         }
     }
 
-    public ClassData list;
-    public Mode_Info list_Mode;
+    public ClassData classData;
+    public Mode_Info modeInfo;
 
     IEnumerator Deserializejson(string JsonValue)
     {
-        list=JsonConvert.DeserializeObject<ClassData>(JsonValue);
+        classData=JsonConvert.DeserializeObject<ClassData>(JsonValue);
 
         yield return new WaitForSeconds(0.1f);
 
@@ -244,7 +244,7 @@ public class MqttHelper : MonoBehaviour
 
     IEnumerator Deserializejson_Mode(string JsonValue)
     {
-        list_Mode=JsonConvert.DeserializeObject<Mode_Info>(JsonValue);
+        modeInfo=JsonConvert.DeserializeObject<Mode_Info>(JsonValue);
 
         yield return new WaitForSeconds(0.1f);
     }

@@ -41,7 +41,7 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-    public ClassData list;
+    public ClassData classData;
 
 
 
@@ -157,11 +157,11 @@ public class WebServiceManager: MonoBehaviour
 
 
 
-        list=JsonConvert.DeserializeObject<ClassData>(www.text);
-        MqttHelper.instance.list=list;
+        classData=JsonConvert.DeserializeObject<ClassData>(www.text);
+        MqttHelper.instance.classData=classData;
 
 
-        yield return list;
+        yield return classData;
 
 
 

@@ -85,7 +85,7 @@ public class JobTests
             w.Send("braranor/wall/class/control", "{\"mode\":1}");
             Wall.Until(() => w.Ctrl.ThreeMod_Obj.activeSelf);
             w.Send("braranor/wall/class/control", "{\"mode\":2}");
-            Wall.Until(() => MqttHelper.instance.list_Mode.mode == 2);
+            Wall.Until(() => MqttHelper.instance.modeInfo.mode == 2);
             Assert.True(w.Ctrl.ThreeMod_Obj.activeSelf);
             Assert.False(w.Ctrl.IsOnMod);
         }
@@ -319,7 +319,7 @@ public class JobTests
             asked.Result.Response.Close();
             Wall.Until(() => w.Ctrl.FirstLoad && !w.Ctrl.JsonLoading);
             Assert.Equal(3, w.Ctrl.MainButton_One.Count);
-            Assert.Same(WebServiceManager.instance.list, MqttHelper.instance.list);
+            Assert.Same(WebServiceManager.instance.classData, MqttHelper.instance.classData);
         }
     }
 
