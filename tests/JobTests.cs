@@ -1,5 +1,4 @@
-// One test a job (J1–J15 of the project's job list), through the scene as Main builds it, then the
-// error paths the jobs rest on.
+// One test a job, through the scene as Main builds it, then the error paths the jobs rest on.
 using System;
 using System.IO;
 using System.Linq;
@@ -14,7 +13,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void J14_SettingsAreWrittenWithDefaultsAndReadBack()
+    public void SettingsAreWrittenWithDefaultsAndReadBack()
     {
         using (Wall w = new Wall(false))
         {
@@ -28,7 +27,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_DataOverMqttBuildsBothModes()
+    public void DataOverMqttBuildsBothModes()
     {
         using (Wall w = new Wall())
         {
@@ -62,7 +61,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_ModeMessagesSwitchLayout()
+    public void ModeMessagesSwitchLayout()
     {
         using (Wall w = new Wall())
         {
@@ -92,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_KeysSwitchModesAndReload()
+    public void KeysSwitchModesAndReload()
     {
         using (Wall w = new Wall())
         {
@@ -128,7 +127,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_CategoryButtonsShowTheirGroup()
+    public void CategoryButtonsShowTheirGroup()
     {
         using (Wall w = new Wall())
         {
@@ -153,7 +152,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_ThumbnailOpensPlayerPage()
+    public void ThumbnailOpensPlayerPage()
     {
         using (Wall w = new Wall())
         {
@@ -198,7 +197,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_PlayAndPause()
+    public void PlayAndPause()
     {
         using (Wall w = new Wall())
         {
@@ -222,7 +221,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_MuteTogglesVolumeAndSprite()
+    public void MuteTogglesVolumeAndSprite()
     {
         using (Wall w = new Wall())
         {
@@ -238,7 +237,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_CloseStopsRewindsAndRestores()
+    public void CloseStopsRewindsAndRestores()
     {
         using (Wall w = new Wall())
         {
@@ -260,7 +259,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_DragSettlesOnNearestThumbnail()
+    public void DragSettlesOnNearestThumbnail()
     {
         using (Wall w = new Wall())
         {
@@ -275,7 +274,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_MovieBarFollowsPlayer()
+    public void MovieBarFollowsPlayer()
     {
         using (Wall w = new Wall())
         {
@@ -289,7 +288,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_TitleBackgroundFollowsTitle()
+    public void TitleBackgroundFollowsTitle()
     {
         using (Wall w = new Wall())
         {
@@ -305,7 +304,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_WebServiceBuildsWallFromStreamingAssets()
+    public void WebServiceBuildsWallFromStreamingAssets()
     {
         using (Wall w = new Wall())
         using (HttpListener web = new HttpListener())
@@ -347,7 +346,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_PublishReachesSubscriber()
+    public void PublishReachesSubscriber()
     {
         using (Wall w = new Wall())
         {
@@ -365,7 +364,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_QuitDisconnects()
+    public void QuitDisconnects()
     {
         using (Wall w = new Wall())
         {

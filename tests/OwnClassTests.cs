@@ -1,5 +1,5 @@
 // The snaps that GroupCtrl drives, through the stand-in's frames (the movie bar and the title
-// background are tested through the scene, with jobs J10 and J11).
+// background are tested through the scene, in JobTests).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
