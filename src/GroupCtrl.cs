@@ -768,8 +768,7 @@ public class GroupCtrl : MonoBehaviour
 
             mainMovie._mediaPlayer = _avproClass[Num].avproGroup[ImagInfo.m]._media[ImagInfo.i];
             PlayPage.GetComponent<Image>().sprite = PlayerPageBGImage_One[ImagInfo.s];
-            string Text = D_Info.J_Info[ImagInfo.m].M_Class[ImagInfo.i].title;
-            MovieTitle_One.text = Text.Replace("_", "");
+            MovieTitle_One.text = D_Info.J_Info[ImagInfo.m].M_Class[ImagInfo.i].title.Replace("_", "");
             movieBar_Ctrl_One.PlayingPlayer = mainMovie._mediaPlayer;
             PlayPage.SetActive(true);
 
@@ -820,8 +819,7 @@ public class GroupCtrl : MonoBehaviour
 
             groupInfo[Num].mainPlayer._mediaPlayer = _avproClass[Num].avproGroup[ImagInfo.m]._media[ImagInfo.i];
             groupInfo[Num].PlayPage.GetComponent<Image>().sprite = PlayerPageBGImage[ImagInfo.s];
-            string Text = D_Info.J_Info[ImagInfo.m].M_Class[ImagInfo.i].title;
-            groupInfo[Num].PlayMovieName.text = Text.Replace("_", "");
+            groupInfo[Num].PlayMovieName.text = D_Info.J_Info[ImagInfo.m].M_Class[ImagInfo.i].title.Replace("_", "");
 
             movieBar_Ctrl[Num].PlayingPlayer = groupInfo[Num].mainPlayer._mediaPlayer;
             groupInfo[Num].PlayPage.SetActive(true);

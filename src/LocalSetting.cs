@@ -129,9 +129,7 @@ public class LocalSetting
 
         {
 
-            LocalSetting ls=new LocalSetting();
-
-            ls.Save();
+            new LocalSetting().Save();
 
         }
 
